@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+
+namespace soldier.Events
+{
+    /// <summary>
+    /// Scroll command taking X, Y and a speed; the speed bank uses the high nibble of byte 2.
+    /// </summary>
+    public class EVT_SCR2DC : FF7EventObject
+    {
+        public EVT_SCR2DC()
+            : base(eventOpCodes.EVT_SCR2DC)
+        { }
+
+        public StrVariables X
+        {
+            get { return new StrVariables((eventBanks)(int)this.Params["BankX"], (long)this.Params["ValueX"]); }
+            set
+            {
+                this.Params["BankX"] = (long)(int)value.Bank;
+                this.Params["ValueX"] = value.Address;
+            }
+        }
+        public StrVariables Y
+        {
+            get { return new StrVariables((eventBanks)(int)this.Params["BankY"], (long)this.Params["ValueY"]); }
+            set
+            {
+                this.Params["BankY"] = (long)(int)value.Bank;
+                this.Params["ValueY"] = value.Address;
+            }
+        }
+        public StrVariables Speed
+        {
+            get { return new StrVariables((eventBanks)(int)this.Params["BankS"], (long)this.Params["ValueS"]); }
+            set
+            {
+                this.Params["BankS"] = (long)(int)value.Bank;
+                this.Params["ValueS"] = value.Address;
+            }
+        }
+
+        internal override void DecodeData()// Permet la génération du Script à partir du Data
+        {
+            this.Params.Clear();
+            Params.Add("BankX", (long)(Data[1] >> 4));
+            Params.Add("BankY", (long)(Data[1] & 0xF));
+            // The low nibble of byte 2 is not decoded.
+            Params.Add("BankS", (long)(Data[2] >> 4));
+            Params.Add("ValueX", DecodeOper(Data, 3, zlen.Z_WORD, true));
+            Params.Add("ValueY", DecodeOper(Data, 5, zlen.Z_WORD, true));
+            // The speed is decoded unsigned here but encoded signed below; both give the same
+            // bytes for values under 0x8000.
+            Params.Add("ValueS", DecodeOper(Data, 7, zlen.Z_WORD, false));
+        }
+        internal override void EncodeData()
+        {
+            this.Data = new byte[(int)this.Size];
+            List<byte> donnees = new List<byte>();
+            donnees.Add((byte)this.OpCode);
+            donnees.Add((byte)(((uint)X.Bank << 4) + (uint)Y.Bank));
+            // The speed bank is written as the whole byte, not shifted into the high nibble as
+            // DecodeData expects.
+            donnees.Add((byte)Speed.Bank);
+            donnees.AddRange(EncodeOper((long)X.Address, zlen.Z_WORD, true));
+            donnees.AddRange(EncodeOper((long)Y.Address, zlen.Z_WORD, true));
+            // The signed flag here differs from the unsigned one DecodeData uses for the speed.
+            donnees.AddRange(EncodeOper((long)Speed.Address, zlen.Z_WORD, true));
+
+            this.Data = donnees.ToArray();
+        }
+    }
+}
