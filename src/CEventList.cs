@@ -410,10 +410,9 @@ namespace soldier
                     _jumpEvt = (FF7EventObject)this[Count - 1];   // dernier          
                     _jumpTo = null;
                 }
-                // The jump ending an IF's body is marked ELSE. With && binding tighter than ||,
-                // any JMPF qualifies, while a JMPFL qualifies only when its target is not the IF's
-                // own target.
-                if (_jumpEvt.OpCode == eventOpCodes.EVT_JMPF || _jumpEvt.OpCode == eventOpCodes.EVT_JMPFL
+                // The jump ending an IF's body is marked ELSE when its target is not the IF's own
+                // target.
+                if ((_jumpEvt.OpCode == eventOpCodes.EVT_JMPF || _jumpEvt.OpCode == eventOpCodes.EVT_JMPFL)
                     && ((FF7EventJMP)_jumpEvt).Jump != (long)(_jumpTo).Id)
                 {
                     _jumpEvt.EventType = eventFlowTypes.ELSE;
@@ -668,13 +667,12 @@ namespace soldier
                 && FF7EventObject.EventsAlone.Contains(p_obj))
                 FF7EventObject.EventsAlone.Remove(p_obj);
             // With the flag set, every jump that pointed past the end (JumpToEnd) now lands on the
-            // appended event. The cast runs before the HasJump test, so every event in the list
-            // must be a FF7EventObjectFlow.
+            // appended event.
             if (p_updateDestinationJumps)
             {
                 foreach (FF7EventObject _obj in this)
                 {
-                    FF7EventObjectFlow _flw = (FF7EventObjectFlow)_obj;
+                    FF7EventObjectFlow _flw = _obj as FF7EventObjectFlow;
 
                     // if the object has a correct jump attribute
                     if (_obj.HasJump && _flw.JumpToEnd)

@@ -149,13 +149,8 @@ namespace soldier
             //These calculs are very long, so the conversion is made in the variable OutputData
             MemoryStream outputData = new MemoryStream(m_data);
 
-            //Encode all strings
-            for (int i = 0; i < p_msg.Count; i++)
-            {
-                // Encoding changes the caller's list, so its entries are the encoded strings after
-                // this call.
-                p_msg[i] = m_res.EncodeString(p_msg[i]);
-            }
+            //Encode all strings into a new list, so the caller's list keeps its texts
+            p_msg = p_msg.ConvertAll(m_res.EncodeString);
 
             // Stores the number of messages
             outputData.Seek(pointer, SeekOrigin.Begin);
@@ -180,9 +175,8 @@ namespace soldier
 
             for (int i = 0; i < p_msg.Count; i++)
             {
-                // The byte count is the string length, which assumes the default encoding gives
-                // one byte per character.
-                outputData.Write(System.Text.Encoding.Default.GetBytes(p_msg[i]), 0, p_msg[i].Length);
+                // ISO-8859-1 writes each char 0-255 as the same byte, so the byte count is the length.
+                outputData.Write(System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(p_msg[i]), 0, p_msg[i].Length);
                 pointer += (ushort)p_msg[i].Length;
             }
 
@@ -205,8 +199,8 @@ namespace soldier
             MemoryStream fileToUpdate = new MemoryStream();
             uint tailleCompressee = (uint)zipData.ToArray().Length;
 
-            // The old header is written unchanged, so its size fields are not updated for the new
-            // data.
+            // The header keeps the uncompressed size and takes the new compressed size.
+            BitConverter.GetBytes(tailleCompressee).CopyTo(m_pheader, 4);
             fileToUpdate.Write(m_pheader, 0, 8);                // écriture de l'entête	
             fileToUpdate.Write(zipData.ToArray(), 0, (int)tailleCompressee);            // écriture des données compressées
             fileToUpdate.Close();

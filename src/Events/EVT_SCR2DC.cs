@@ -58,9 +58,8 @@ namespace soldier.Events
             List<byte> donnees = new List<byte>();
             donnees.Add((byte)this.OpCode);
             donnees.Add((byte)(((uint)X.Bank << 4) + (uint)Y.Bank));
-            // The speed bank is written as the whole byte, not shifted into the high nibble as
-            // DecodeData expects.
-            donnees.Add((byte)Speed.Bank);
+            // The speed bank goes in the high nibble, where DecodeData reads it.
+            donnees.Add((byte)((uint)Speed.Bank << 4));
             donnees.AddRange(EncodeOper((long)X.Address, zlen.Z_WORD, true));
             donnees.AddRange(EncodeOper((long)Y.Address, zlen.Z_WORD, true));
             // The signed flag here differs from the unsigned one DecodeData uses for the speed.
