@@ -3,10 +3,10 @@ using System.Collections.Generic;
 namespace soldier.Events
 {
     /// <summary>
-    /// Operation on a variable: opcode, bank byte (destination bank in the high nibble, source bank
-    /// in the low one), destination address, then the source value or address (one byte here).
+    /// Operation between two variables: the layout of EVT_OPE2B with the source bank in the low
+    /// nibble of the bank byte, and the source value or address (one byte here) at the end.
     /// </summary>
-    public abstract class EVT_OPEB : FF7EventObject
+    public abstract class EVT_OPEB : EVT_OPE2B
     {
         private zlen m_sourceLen;
 
@@ -20,12 +20,6 @@ namespace soldier.Events
             m_sourceLen = p_sourceLen;
         }
 
-        public StrVariables Destination
-        {
-            get { return new StrVariables((eventBanks)Params["BankD"], Params["ValueD"]); }
-            set { Params["BankD"] = value.Bank; Params["ValueD"] = value.Address; }
-        }
-
         public StrVariables Source
         {
             get { return new StrVariables((eventBanks)Params["BankS"], Params["ValueS"]); }
@@ -34,19 +28,16 @@ namespace soldier.Events
 
         internal override void DecodeData()
         {
-            Params.Clear();
-            Params.Add("BankD", Data[1] >> 4);
+            base.DecodeData();
             Params.Add("BankS", Data[1] & 0xF);
-            Params.Add("ValueD", DecodeOper(Data, 2, zlen.Z_BYTE));
             Params.Add("ValueS", DecodeOper(Data, 3, m_sourceLen));
         }
 
         internal override void EncodeData()
         {
-            List<byte> _data = new List<byte>();
-            _data.Add((byte)OpCode);
-            _data.Add((byte)((Destination.Bank << 4) + Source.Bank));
-            _data.AddRange(EncodeOper(Destination.Address, zlen.Z_BYTE));
+            base.EncodeData();
+            List<byte> _data = new List<byte>(Data);
+            _data[1] += (byte)Source.Bank;
             _data.AddRange(EncodeOper(Source.Address, m_sourceLen));
             Data = _data.ToArray();
         }
