@@ -132,11 +132,11 @@ namespace soldier
             // Suppression des IF < 2, qui ne contiennent donc pas d'instruction
             List<FF7EventObject> l_lstIfs = FindAll(delegate(FF7EventObject pMatch)
             {
-                // An IF whose jump lands on the very next event has an empty body. Its parents are
-                // passed on to that next event.
+                // An IF whose jump lands on the very next event, or that is the last event and so
+                // jumps to the end, has an empty body. Its parents are passed on to what follows.
                 return ((pMatch.IsType(typeof(FF7EventIF)))
-                    && (this.IndexOf(pMatch) < this.Count)
-                    && (((FF7EventIF)pMatch).Jump == (long)this[this.IndexOf(pMatch) + 1].Id));
+                    && (this.IndexOf(pMatch) == this.Count - 1
+                    || ((FF7EventIF)pMatch).Jump == (long)this[this.IndexOf(pMatch) + 1].Id));
             });
             while (l_lstIfs.Count > 0)
             {
@@ -144,8 +144,8 @@ namespace soldier
                 l_lstIfs = FindAll(delegate(FF7EventObject pMatch)
                 {
                     return ((pMatch.IsType(typeof(FF7EventIF)))
-                        && (this.IndexOf(pMatch) < this.Count)
-                        && (((FF7EventIF)pMatch).Jump == (long)this[this.IndexOf(pMatch) + 1].Id));
+                        && (this.IndexOf(pMatch) == this.Count - 1
+                        || ((FF7EventIF)pMatch).Jump == (long)this[this.IndexOf(pMatch) + 1].Id));
                 });
             }
             // En commençant par la fin, on corrige les ELSE sur le premier saut
@@ -181,7 +181,7 @@ namespace soldier
                 {
                     if (_jumpEvt.OpCode == eventOpCodes.EVT_JMPF || _jumpEvt.OpCode == eventOpCodes.EVT_JMPFL)
                     {
-                        if (((FF7EventJMP)_jumpEvt).Jump != (long)(_jumpTo).Id
+                        if (((FF7EventJMP)_jumpEvt).Jump != _evt.Jump
                             && _firstIf.Flags.Count == 0)
                         {
                             FF7EventJMP _temp = (FF7EventJMP)_firstIf;
@@ -345,7 +345,7 @@ namespace soldier
                                 }
                                 else
                                 {
-                                    _evt.Condition.exprs.Add(((EVTFLOW_IF)_ifFalse).Condition.exprs[0]);
+                                    _evt.Condition.exprs.AddRange(((EVTFLOW_IF)_ifFalse).Condition.exprs);
                                     _evt.Condition.link = eventExpressionLink.OR;
                                 }
                             }
@@ -413,7 +413,7 @@ namespace soldier
                 // The jump ending an IF's body is marked ELSE when its target is not the IF's own
                 // target.
                 if ((_jumpEvt.OpCode == eventOpCodes.EVT_JMPF || _jumpEvt.OpCode == eventOpCodes.EVT_JMPFL)
-                    && ((FF7EventJMP)_jumpEvt).Jump != (long)(_jumpTo).Id)
+                    && ((FF7EventJMP)_jumpEvt).Jump != _evt.Jump)
                 {
                     _jumpEvt.EventType = eventFlowTypes.ELSE;
                 }
@@ -491,9 +491,11 @@ namespace soldier
                 int _indFlowIf = IndexOf(_evt.Id);
                 CEventList _newLst = _evt.EncodedCondition;
                 // On s'occupe maintenant des évaluations conditionnelles
+                // The body, last in the list, keeps its own jump even when it goes to the end.
                 List<FF7EventObject> _newLstConditions = _newLst.FindAll(
                     delegate(FF7EventObject pMatch)
-                    { return pMatch.IsType(typeof(FF7EventObjectFlow)) && ((FF7EventObjectFlow)pMatch).JumpToEnd; }
+                    { return pMatch.IsType(typeof(FF7EventObjectFlow)) && ((FF7EventObjectFlow)pMatch).JumpToEnd
+                        && pMatch != _newLst[_newLst.Count - 1]; }
                     );
                 foreach (FF7EventObjectFlow _evtNewLstConditions in _newLstConditions)
                 {
@@ -539,7 +541,7 @@ namespace soldier
                 // Actualisation des adresses des événements
                 for (int i = 0; i < _newLst.Count; i++)
                 {
-                    this[i].EncodeData();
+                    this[_indFlowIf + i].EncodeData();
                 }
             }
 

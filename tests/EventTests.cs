@@ -265,6 +265,29 @@ namespace soldier.Tests
         }
 
         [Fact]
+        public void DecodeFlow_IfAtOrToTheEnd()
+        {
+            // An IF that is the last command has no body and is dropped.
+            CEventList _last = Script(Cmd<EVT_INC2>(0x96, 0x10, 0x05), If(3, 1));
+            _last.DecodeFlow();
+            Assert.Single(_last);
+
+            // IF to the end whose body is one JMPF to the end: nothing to invert.
+            byte[] _jmp = { 0x14, 0x10, 0x05, 0x03, 0x00, 0x03, 0x10, 0x01 };
+            Assert.Equal(_jmp, FlowRoundTrip(Script(If(3, 3), Cmd<EVT_JMPF>(0x10, 0x01))));
+
+            // IF to the end whose body ends with a JMPFL to the end: no ELSE.
+            CEventList _long = Script(If(3, 7), Cmd<EVT_INC2>(0x96, 0x10, 0x05), Cmd<EVT_JMPFL>(0x11, 0x02, 0x00));
+            _long.DecodeFlow();
+            Assert.Equal(eventFlowTypes.JMP, _long[2].EventType);
+
+            // A body that starts with a JMPF to the end keeps that jump.
+            byte[] _body = { 0x14, 0x10, 0x05, 0x03, 0x00, 0x06, 0x10, 0x05, 0x96, 0x10, 0x05, 0xDE };
+            Assert.Equal(_body, FlowRoundTrip(Script(If(3, 6), Cmd<EVT_JMPF>(0x10, 0x05), Cmd<EVT_INC2>(0x96, 0x10, 0x05),
+                Cmd<EVT_TURNW>(0xDE))));
+        }
+
+        [Fact]
         public void DecodeFlow_AndOr_EncodeInConditionOrder()
         {
             // IF a { IF b { INC2 } } TURNW: one target, so a AND b, listed b first
@@ -287,6 +310,18 @@ namespace soldier.Tests
             _or.EncodeFlow();
             Assert.Equal(new byte[] { 0x14, 0x10, 0x05, 0x02, 0x00, 0x03, 0x10, 0x07, 0x14, 0x10, 0x05, 0x01, 0x00, 0x04,
                 0x96, 0x10, 0x05, 0xDE }, Bytes(_or));
+
+            // A flow IF a OR b that fails to IF c, JMPF to the body: every expression is kept.
+            EVTFLOW_IF _ab = FlowIf(1, eventConditions.EQUAL), _c = FlowIf(3, eventConditions.EQUAL);
+            _ab.Condition.exprs.Add(FlowIf(2, eventConditions.EQUAL).Condition.exprs[0]);
+            _ab.Condition.link = eventExpressionLink.OR;
+            _or = Script(_ab, Cmd<EVT_JMPF>(0x10, 0x01), _c, Cmd<EVT_INC2>(0x96, 0x10, 0x05), Cmd<EVT_TURNW>(0xDE));
+            _ab.Jump = _c.Id;
+            ((FF7EventJMP)_or[1]).Jump = _or[3].Id;
+            _c.Jump = _or[4].Id;
+            _or.DecodeFlow();
+            Assert.Equal(3, _or.Count);
+            Assert.Equal(new long[] { 3, 1, 2 }, _c.Condition.exprs.Select(e => e.second.Address));
         }
 
         [Fact]
@@ -309,6 +344,8 @@ namespace soldier.Tests
             _until.Jump = _script[0].Id;
             _until.EventType = eventFlowTypes.REPEAT_UNTIL;
             _script.EncodeFlow();
+            // The commands put for a flow IF are encoded where they stand, before EncodeData.
+            Assert.Equal(new byte[] { 0x14, 0x10, 0x05, 0x03, 0x02, 0x03 }, _script[2].Data);
             Assert.Equal(new byte[] { 0x96, 0x10, 0x05, 0xB6, 0x01, 0x14, 0x10, 0x05, 0x03, 0x02, 0x03,
                 0x10, 0x03, 0x12, 0x0D, 0xDE }, Bytes(_script));
         }
