@@ -74,12 +74,12 @@ namespace soldier
 
         public FF7EventObject Get(Int64 p_id)
         {
-            return this.Find(delegate(FF7EventObject _obj) { return (Int64)_obj.Id == p_id; });
+            return this.Find(delegate(FF7EventObject _obj) { return _obj.Id == p_id; });
         }
 
         public int IndexOf(Int64 p_id)
         {
-            return FindIndex(delegate(FF7EventObject _obj) { return (Int64)_obj.Id == p_id; });
+            return FindIndex(delegate(FF7EventObject _obj) { return _obj.Id == p_id; });
         }
         /// <summary>Get the address of the event whose ID is <paramref name="p_id" />.</summary>
         public ushort AddressOf(Int64 p_id)
@@ -136,7 +136,7 @@ namespace soldier
                 // jumps to the end, has an empty body. Its parents are passed on to what follows.
                 return ((pMatch.IsType(typeof(FF7EventIF)))
                     && (this.IndexOf(pMatch) == this.Count - 1
-                    || ((FF7EventIF)pMatch).Jump == (long)this[this.IndexOf(pMatch) + 1].Id));
+                    || ((FF7EventIF)pMatch).Jump == this[this.IndexOf(pMatch) + 1].Id));
             });
             while (l_lstIfs.Count > 0)
             {
@@ -145,7 +145,7 @@ namespace soldier
                 {
                     return ((pMatch.IsType(typeof(FF7EventIF)))
                         && (this.IndexOf(pMatch) == this.Count - 1
-                        || ((FF7EventIF)pMatch).Jump == (long)this[this.IndexOf(pMatch) + 1].Id));
+                        || ((FF7EventIF)pMatch).Jump == this[this.IndexOf(pMatch) + 1].Id));
                 });
             }
             // En commençant par la fin, on corrige les ELSE sur le premier saut
@@ -162,16 +162,16 @@ namespace soldier
                 FF7EventObject _jumpTo = null;
                 FF7EventObject _jumpEvt = null;
                 if (this.IndexOf(_evt.Id) > 0)
-                    _prevEvt = (FF7EventObject)this[this.IndexOf(_evt.Id) - 1];
-                FF7EventObject _firstIf = (FF7EventObject)this[this.IndexOf(_evt.Id) + 1];
+                    _prevEvt = this[this.IndexOf(_evt.Id) - 1];
+                FF7EventObject _firstIf = this[this.IndexOf(_evt.Id) + 1];
                 if (_evt.Jump > 0)
                 {
-                    _jumpEvt = (FF7EventObject)this[this.IndexOf(_evt.Jump) - 1];
+                    _jumpEvt = this[this.IndexOf(_evt.Jump) - 1];
                     _jumpTo = Get(_evt.Jump);
                 }
                 else
                 {
-                    _jumpEvt = (FF7EventObject)this[Count - 1];   // dernier          
+                    _jumpEvt = this[Count - 1];   // dernier          
                     _jumpTo = null;
                 }
                 // The body holds only a forward jump. If nothing else targets it, the condition is
@@ -184,15 +184,15 @@ namespace soldier
                         if (((FF7EventJMP)_jumpEvt).Jump != _evt.Jump
                             && _firstIf.Flags.Count == 0)
                         {
-                            FF7EventJMP _temp = (FF7EventJMP)_firstIf;
+                            FF7EventJMP _bodyJump = (FF7EventJMP)_firstIf;
                             FF7EventObject _targetJump = Find(delegate(FF7EventObject pMatch)
                             {
                                 return pMatch.Id == _evt.Jump;
                             });
-                            if (!_targetJump.IsType(typeof(FF7EventIF)) || ((FF7EventJMP)_temp).Jump != this[this.IndexOf(_targetJump) + 1].Id)
+                            if (!_targetJump.IsType(typeof(FF7EventIF)) || _bodyJump.Jump != this[this.IndexOf(_targetJump) + 1].Id)
                             {
                                 ((FF7EventIF)_evt).InvertCondition();
-                                _evt.Jump = _temp.Jump;
+                                _evt.Jump = _bodyJump.Jump;
                                 Remove(_firstIf, true, false);
                             }
                         }
@@ -215,9 +215,9 @@ namespace soldier
                             int _newElseInd = this.IndexOf(_newElse);
                             // et on déplace l'else dans la strucure IF
                             int _i = this.IndexOf(_firstIf) + 1;
-                            while ((FF7EventObject)this[_i] != _jumpTo)
+                            while (this[_i] != _jumpTo)
                             {
-                                FF7EventObject _toMove = (FF7EventObject)this[_i];
+                                FF7EventObject _toMove = this[_i];
                                 Remove(_toMove);
                                 Insert(_newElseInd, _toMove);
                             }
@@ -271,16 +271,16 @@ namespace soldier
                 FF7EventObject _jumpTo = null;
                 FF7EventObject _prevEvt = null;
                 if (this.IndexOf(_evt.Id) > 0)
-                    _prevEvt = (FF7EventObject)this[this.IndexOf(_evt.Id) - 1];
-                FF7EventObject _firstIf = (FF7EventObject)this[this.IndexOf(_evt.Id) + 1];
+                    _prevEvt = this[this.IndexOf(_evt.Id) - 1];
+                FF7EventObject _firstIf = this[this.IndexOf(_evt.Id) + 1];
                 if (_evt.Jump > 0)
                 {
-                    _jumpEvt = (FF7EventObject)this[this.IndexOf(_evt.Jump) - 1];
+                    _jumpEvt = this[this.IndexOf(_evt.Jump) - 1];
                     _jumpTo = Get(_evt.Jump);
                 }
                 else
                 {
-                    _jumpEvt = (FF7EventObject)this[Count - 1];   // dernier          
+                    _jumpEvt = this[Count - 1];   // dernier          
                     // _jumpTo est déjà null
                 }
                 // Le IF doit en suivre un autre avec le même saut
@@ -307,8 +307,7 @@ namespace soldier
                         }
                         else
                         {
-                            FlowExpression tmpExpr = new FlowExpression(((EVTFLOW_IF)_prevEvt).Condition);
-                            _evt.Condition.exprs.Add(tmpExpr);
+                            _evt.Condition.exprs.Add(new FlowExpression(((EVTFLOW_IF)_prevEvt).Condition));
                         }
                         _evt.Condition.link = eventExpressionLink.AND;
                         Remove(_prevEvt, true, true);
@@ -359,8 +358,7 @@ namespace soldier
                             }
                             else
                             {
-                                FlowExpression tmpExpr = new FlowExpression(((EVTFLOW_IF)_ifFalse).Condition);
-                                _evt.Condition.exprs.Add(tmpExpr);
+                                _evt.Condition.exprs.Add(new FlowExpression(((EVTFLOW_IF)_ifFalse).Condition));
                             }
                             _evt.Condition.link = eventExpressionLink.OR;
                             // Et on nettoie les listes des structures évoluées ya/fi
@@ -398,16 +396,16 @@ namespace soldier
                 FF7EventObject _jumpTo = null;
                 FF7EventObject _jumpEvt = null;
                 if (this.IndexOf(_evt.Id) > 0)
-                    _prevEvt = (FF7EventObject)this[this.IndexOf(_evt.Id) - 1];
-                _nextEvt = (FF7EventObject)this[this.IndexOf(_evt.Id) + 1];
+                    _prevEvt = this[this.IndexOf(_evt.Id) - 1];
+                _nextEvt = this[this.IndexOf(_evt.Id) + 1];
                 if (_evt.Jump > 0)
                 {
-                    _jumpEvt = (FF7EventObject)this[this.IndexOf(_evt.Jump) - 1];
+                    _jumpEvt = this[this.IndexOf(_evt.Jump) - 1];
                     _jumpTo = Get(_evt.Jump);
                 }
                 else
                 {
-                    _jumpEvt = (FF7EventObject)this[Count - 1];   // dernier          
+                    _jumpEvt = this[Count - 1];   // dernier          
                     _jumpTo = null;
                 }
                 // The jump ending an IF's body is marked ELSE when its target is not the IF's own
@@ -453,12 +451,12 @@ namespace soldier
                 FF7EventObject _prevEvt = null;
                 FF7EventObject _nextEvt = null;
                 if (this.IndexOf(_evt.Jump) > 0)
-                    _jumpEvt = (FF7EventObject)this[this.IndexOf(_evt.Jump) - 1];
+                    _jumpEvt = this[this.IndexOf(_evt.Jump) - 1];
                 _jumpTo = Get(_evt.Jump);
                 if (this.IndexOf(_evt.Id) > 0)
-                    _prevEvt = (FF7EventObject)this[this.IndexOf(_evt.Id) - 1];
+                    _prevEvt = this[this.IndexOf(_evt.Id) - 1];
                 if (this.IndexOf(_evt.Id) < Count - 1)
-                    _nextEvt = (FF7EventObject)this[this.IndexOf(_evt.Id) + 1];
+                    _nextEvt = this[this.IndexOf(_evt.Id) + 1];
                 _evt.EventType = eventFlowTypes.IF;
                 // A repeat becomes a JMPB back to the loop start, preceded by a conditional JMPF
                 // that exits to the event after the loop, or to the script end when the loop is
@@ -477,7 +475,7 @@ namespace soldier
                 else
                     _jumpLoopCond.Jump = _nextEvt.Id;
                 _evt.Jump = _jumpLoopBegin.Id;
-                while (_jumpLoopBegin.Jump != (long)_evt.Id
+                while (_jumpLoopBegin.Jump != _evt.Id
                     && _evt.Flags.Count > (_evt.Flags.IndexOf(_jumpLoopBegin.Id) == -1 ? 0 : 1))
                 {
                     ((FF7EventObjectFlow)Get(_evt.Flags[_evt.Flags.IndexOf(_jumpLoopBegin.Id) == 0 ? 1 : 0])).Jump = _jumpLoopBegin.Jump;
@@ -514,7 +512,7 @@ namespace soldier
                 if (_newLst.Count > 2)
                 {
                     Insert(_indFlowIf, _newLst[0], true);
-                    List<long> lstFlags = ((FF7EventObject)this[_indFlowIf + _newLst.Count - 2]).Flags;
+                    List<long> lstFlags = this[_indFlowIf + _newLst.Count - 2].Flags;
                     lstFlags = lstFlags.FindAll(delegate(long pMatch)
                         { return (this.IndexOf(pMatch) < _indFlowIf)
                             || (this.IndexOf(pMatch) > _indFlowIf + _newLst.Count - 2);
@@ -529,7 +527,7 @@ namespace soldier
                             throw new FF7Exception("[RemoveAt] Illegal flag: this event is targeted by an unknown one!");
                         }
                         FF7EventObjectFlow _jmp = (FF7EventObjectFlow)(this.Get(_flag));
-                        if (_jmp.Jump != (long)this[_indFlowIf + _newLst.Count - 2].Id)
+                        if (_jmp.Jump != this[_indFlowIf + _newLst.Count - 2].Id)
                         {
                             throw new FF7Exception("Wrong event?!");
                         }
@@ -615,7 +613,7 @@ namespace soldier
                     throw new FF7Exception("[RemoveAt] Illegal flag: this event is targeted by an unknown one!");
                 }
                 FF7EventObjectFlow _jmp = (FF7EventObjectFlow)(this.Get(this[p_index].Flags[0]));
-                if (_jmp.Jump != (long)this[p_index].Id)
+                if (_jmp.Jump != this[p_index].Id)
                 {
                     throw new FF7Exception("Wrong event?!");
                 }
@@ -687,13 +685,13 @@ namespace soldier
             // The new address is the previous last address plus the size of the previous last
             // event. this[Count - 2] is that event because base.Add has already run. Example: last
             // address 10 with size 4 gives 14. The first event added gets address 0.
-            ushort _l_newAddr = 0;
+            ushort _newAddr = 0;
             if (m_addresses.Count > 0)
             {
-                _l_newAddr = m_addresses[m_addresses.Count - 1];
-                _l_newAddr += (ushort)(this[Count - 2]).Size;
+                _newAddr = m_addresses[m_addresses.Count - 1];
+                _newAddr += this[Count - 2].Size;
             }
-            m_addresses.Add(_l_newAddr);
+            m_addresses.Add(_newAddr);
         }
         public void Add(FF7EventObject p_obj)
         {
@@ -730,7 +728,7 @@ namespace soldier
                     throw new FF7Exception("[RemoveAt] Illegal flag: this event is targeted by an unknown one!");
                 }
                 FF7EventObjectFlow _jmp = (FF7EventObjectFlow)(this.Get(this[p_index + 1].Flags[0]));
-                if (_jmp.Jump != (long)this[p_index + 1].Id)
+                if (_jmp.Jump != this[p_index + 1].Id)
                 {
                     throw new FF7Exception("Wrong event?!");
                 }
@@ -743,7 +741,7 @@ namespace soldier
                 // address grows by the inserted size. Example: previous address 6 and size 2 give
                 // 8, and later events move forward by the new event's size.
                 _newAddr = m_addresses[p_index - 1];
-                _newAddr += (ushort)(this[p_index - 1]).Size;
+                _newAddr += this[p_index - 1].Size;
             }
             m_addresses.Insert(p_index, _newAddr);
             for (int i = p_index + 1; i < Count; i++)
@@ -783,7 +781,7 @@ namespace soldier
                         throw new FF7Exception("Illegal flag: this event is targeted by an unknown one!");
                     }
                     FF7EventObjectFlow _jmp = (FF7EventObjectFlow)(this.Get(this[p_index].Flags[0]));
-                    if (_jmp.Jump != (long)this[p_index].Id)
+                    if (_jmp.Jump != this[p_index].Id)
                     {
                         throw new FF7Exception("Wrong event?!");
                     }
@@ -823,10 +821,10 @@ namespace soldier
             // cleared as well, so the list stays parallel to the events.
             if (this != FF7EventObject.EventsAlone)
             {
-                ForEach(delegate(FF7EventObject pAction)
+                ForEach(delegate(FF7EventObject pEvent)
                 {
-                    if (pAction.CurrentScript == this)
-                        FF7EventObject.EventsAlone.Add(pAction);
+                    if (pEvent.CurrentScript == this)
+                        FF7EventObject.EventsAlone.Add(pEvent);
                 });
             }
             base.Clear();
@@ -838,9 +836,9 @@ namespace soldier
         /// </summary>
         public new void AddRange(IEnumerable<FF7EventObject> p_collection)
         {
-            foreach (FF7EventObject _fio in p_collection)
+            foreach (FF7EventObject _evt in p_collection)
             {
-                this.Add(_fio);
+                this.Add(_evt);
             }
         }
 
