@@ -13,10 +13,10 @@ namespace soldier.Events
 
         public StrVariables Speed
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankS"], (long)this.Params["ValueS"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankS"], this.Params["ValueS"]); }
             set
             {
-                this.Params["BankS"] = (long)(int)value.Bank;
+                this.Params["BankS"] = (int)value.Bank;
                 this.Params["ValueS"] = value.Address;
             }
         }
@@ -35,7 +35,7 @@ namespace soldier.Events
             List<byte> donnees = new List<byte>();
             donnees.Add((byte)this.OpCode);
             donnees.Add((byte)this.Speed.Bank);
-            donnees.AddRange(EncodeOper((long)this.Speed.Address, zlen.Z_WORD, false));
+            donnees.AddRange(EncodeOper(this.Speed.Address, zlen.Z_WORD, false));
 
             this.Data = donnees.ToArray();
         }

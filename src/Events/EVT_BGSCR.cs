@@ -18,19 +18,19 @@ namespace soldier.Events
         }
         public StrVariables SpeedX
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankX"], (long)this.Params["ValueX"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankX"], this.Params["ValueX"]); }
             set
             {
-                this.Params["BankX"] = (long)(int)value.Bank;
+                this.Params["BankX"] = (int)value.Bank;
                 this.Params["ValueX"] = value.Address;
             }
         }
         public StrVariables SpeedY
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankY"], (long)this.Params["ValueY"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankY"], this.Params["ValueY"]); }
             set
             {
-                this.Params["BankY"] = (long)(int)value.Bank;
+                this.Params["BankY"] = (int)value.Bank;
                 this.Params["ValueY"] = value.Address;
             }
         }
@@ -55,8 +55,8 @@ namespace soldier.Events
             // Both banks must be below 16 to fit their nibbles.
             donnees.Add((byte)(((uint)SpeedX.Bank << 4) + (uint)SpeedY.Bank));
             donnees.Add(this.Layer);
-            donnees.AddRange(EncodeOper((long)SpeedX.Address, zlen.Z_WORD, true));
-            donnees.AddRange(EncodeOper((long)SpeedY.Address, zlen.Z_WORD, true));
+            donnees.AddRange(EncodeOper(SpeedX.Address, zlen.Z_WORD, true));
+            donnees.AddRange(EncodeOper(SpeedY.Address, zlen.Z_WORD, true));
 
             this.Data = donnees.ToArray();
         }

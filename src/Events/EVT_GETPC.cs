@@ -13,15 +13,15 @@ namespace soldier.Events
 
         public PartyMember Member
         {
-            get { return (PartyMember)(uint)this.Params["PartyMember"]; }
-            set { this.Params["PartyMember"] = (long)(uint)value; }
+            get { return (PartyMember)this.Params["PartyMember"]; }
+            set { this.Params["PartyMember"] = (uint)value; }
         }
         public StrVariables Destination
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["Bank"], (long)this.Params["Value"]); }
+            get { return new StrVariables((eventBanks)this.Params["Bank"], this.Params["Value"]); }
             set
             {
-                this.Params["Bank"] = (long)(int)value.Bank;
+                this.Params["Bank"] = (int)value.Bank;
                 this.Params["Value"] = value.Address;
             }
         }
@@ -43,7 +43,7 @@ namespace soldier.Events
             // The bank comes first and the member second, matching DecodeData.
             donnees.Add((byte)this.Destination.Bank);
             donnees.Add((byte)this.Member);
-            donnees.AddRange(EncodeOper((long)this.Destination.Address, zlen.Z_BYTE, false));
+            donnees.AddRange(EncodeOper(this.Destination.Address, zlen.Z_BYTE, false));
 
             this.Data = donnees.ToArray();
         }

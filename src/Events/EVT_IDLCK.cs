@@ -20,7 +20,7 @@ namespace soldier.Events
         public bool Crossing
         {
             // A stored 0 means crossing is allowed, any nonzero value means it is not.
-            get { return (long)this.Params["Switch"] == 0; }
+            get { return this.Params["Switch"] == 0; }
             set { this.Params["Switch"] = (value ? 0L : 1L); }
         }
 

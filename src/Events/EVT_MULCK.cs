@@ -12,7 +12,7 @@ namespace soldier.Events
 
         public bool Switch
         {
-            get { return (long)this.Params["Switch"] == 1L; }
+            get { return this.Params["Switch"] == 1L; }
             set { this.Params["Switch"] = (value ? 1L : 0L); }
         }
 

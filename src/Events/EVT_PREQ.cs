@@ -24,8 +24,8 @@ namespace soldier.Events
 
         public PartyMember PartyMember
         {
-            get { return (PartyMember)(uint)this.Params["PartyMember"]; }
-            set { this.Params["PartyMember"] = (long)(uint)value; }
+            get { return (PartyMember)this.Params["PartyMember"]; }
+            set { this.Params["PartyMember"] = (uint)value; }
         }
         public byte ScriptId
         {

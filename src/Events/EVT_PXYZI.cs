@@ -15,44 +15,44 @@ namespace soldier.Events
 
         public StrVariables X
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankX"], (long)this.Params["ValueX"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankX"], this.Params["ValueX"]); }
             set
             {
-                this.Params["BankX"] = (long)(int)value.Bank;
+                this.Params["BankX"] = (int)value.Bank;
                 this.Params["ValueX"] = value.Address;
             }
         }
         public StrVariables Y
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankY"], (long)this.Params["ValueY"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankY"], this.Params["ValueY"]); }
             set
             {
-                this.Params["BankY"] = (long)(int)value.Bank;
+                this.Params["BankY"] = (int)value.Bank;
                 this.Params["ValueY"] = value.Address;
             }
         }
         public StrVariables Z
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankZ"], (long)this.Params["ValueZ"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankZ"], this.Params["ValueZ"]); }
             set
             {
-                this.Params["BankZ"] = (long)(int)value.Bank;
+                this.Params["BankZ"] = (int)value.Bank;
                 this.Params["ValueZ"] = value.Address;
             }
         }
         public StrVariables TriangleId
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankI"], (long)this.Params["ValueI"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankI"], this.Params["ValueI"]); }
             set
             {
-                this.Params["BankI"] = (long)(int)value.Bank;
+                this.Params["BankI"] = (int)value.Bank;
                 this.Params["ValueI"] = value.Address;
             }
         }
         public PartyMember Member
         {
-            get { return (PartyMember)(uint)this.Params["Party"]; }
-            set { this.Params["Party"] = (long)(uint)value; }
+            get { return (PartyMember)this.Params["Party"]; }
+            set { this.Params["Party"] = (uint)value; }
         }
 
         internal override void DecodeData()// Permet la génération du Script à partir du Data
@@ -65,7 +65,7 @@ namespace soldier.Events
             // Byte 2 holds the Z bank in its high nibble and the triangle bank in its low nibble.
             Params.Add("BankZ", (long)(Data[2] >> 4));
             Params.Add("BankI", (long)(Data[2] & 0xF));
-            this.Params.Add("Party", (long)(UInt32)this.Data[3]);
+            this.Params.Add("Party", (long)this.Data[3]);
             Params.Add("ValueX", DecodeOper(Data, 4, zlen.Z_BYTE, false));
             Params.Add("ValueY", DecodeOper(Data, 5, zlen.Z_BYTE, false));
             Params.Add("ValueZ", DecodeOper(Data, 6, zlen.Z_BYTE, false));
@@ -84,10 +84,10 @@ namespace soldier.Events
             donnees.Add((byte)(((uint)Z.Bank << 4) + (uint)TriangleId.Bank));
             donnees.Add((byte)Member);
             // Operands are written in the same X, Y, Z, triangle order that DecodeData reads them.
-            donnees.AddRange(EncodeOper((long)X.Address, zlen.Z_BYTE, false));
-            donnees.AddRange(EncodeOper((long)Y.Address, zlen.Z_BYTE, false));
-            donnees.AddRange(EncodeOper((long)Z.Address, zlen.Z_BYTE, false));
-            donnees.AddRange(EncodeOper((long)TriangleId.Address, zlen.Z_BYTE, false));
+            donnees.AddRange(EncodeOper(X.Address, zlen.Z_BYTE, false));
+            donnees.AddRange(EncodeOper(Y.Address, zlen.Z_BYTE, false));
+            donnees.AddRange(EncodeOper(Z.Address, zlen.Z_BYTE, false));
+            donnees.AddRange(EncodeOper(TriangleId.Address, zlen.Z_BYTE, false));
             this.Data = donnees.ToArray();
         }
     }

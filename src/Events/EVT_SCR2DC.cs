@@ -13,28 +13,28 @@ namespace soldier.Events
 
         public StrVariables X
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankX"], (long)this.Params["ValueX"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankX"], this.Params["ValueX"]); }
             set
             {
-                this.Params["BankX"] = (long)(int)value.Bank;
+                this.Params["BankX"] = (int)value.Bank;
                 this.Params["ValueX"] = value.Address;
             }
         }
         public StrVariables Y
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankY"], (long)this.Params["ValueY"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankY"], this.Params["ValueY"]); }
             set
             {
-                this.Params["BankY"] = (long)(int)value.Bank;
+                this.Params["BankY"] = (int)value.Bank;
                 this.Params["ValueY"] = value.Address;
             }
         }
         public StrVariables Speed
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankS"], (long)this.Params["ValueS"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankS"], this.Params["ValueS"]); }
             set
             {
-                this.Params["BankS"] = (long)(int)value.Bank;
+                this.Params["BankS"] = (int)value.Bank;
                 this.Params["ValueS"] = value.Address;
             }
         }
@@ -60,10 +60,10 @@ namespace soldier.Events
             donnees.Add((byte)(((uint)X.Bank << 4) + (uint)Y.Bank));
             // The speed bank goes in the high nibble, where DecodeData reads it.
             donnees.Add((byte)((uint)Speed.Bank << 4));
-            donnees.AddRange(EncodeOper((long)X.Address, zlen.Z_WORD, true));
-            donnees.AddRange(EncodeOper((long)Y.Address, zlen.Z_WORD, true));
+            donnees.AddRange(EncodeOper(X.Address, zlen.Z_WORD, true));
+            donnees.AddRange(EncodeOper(Y.Address, zlen.Z_WORD, true));
             // The signed flag here differs from the unsigned one DecodeData uses for the speed.
-            donnees.AddRange(EncodeOper((long)Speed.Address, zlen.Z_WORD, true));
+            donnees.AddRange(EncodeOper(Speed.Address, zlen.Z_WORD, true));
 
             this.Data = donnees.ToArray();
         }

@@ -14,55 +14,55 @@ namespace soldier.Events
 
         public StrVariables Xa
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankXa"], (long)this.Params["ValueXa"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankXa"], this.Params["ValueXa"]); }
             set
             {
-                this.Params["BankXa"] = (long)(int)value.Bank;
+                this.Params["BankXa"] = (int)value.Bank;
                 this.Params["ValueXa"] = value.Address;
             }
         }
         public StrVariables Ya
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankYa"], (long)this.Params["ValueYa"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankYa"], this.Params["ValueYa"]); }
             set
             {
-                this.Params["BankYa"] = (long)(int)value.Bank;
+                this.Params["BankYa"] = (int)value.Bank;
                 this.Params["ValueYa"] = value.Address;
             }
         }
         public StrVariables Za
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankZa"], (long)this.Params["ValueZa"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankZa"], this.Params["ValueZa"]); }
             set
             {
-                this.Params["BankZa"] = (long)(int)value.Bank;
+                this.Params["BankZa"] = (int)value.Bank;
                 this.Params["ValueZa"] = value.Address;
             }
         }
         public StrVariables Xb
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankXb"], (long)this.Params["ValueXb"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankXb"], this.Params["ValueXb"]); }
             set
             {
-                this.Params["BankXb"] = (long)(int)value.Bank;
+                this.Params["BankXb"] = (int)value.Bank;
                 this.Params["ValueXb"] = value.Address;
             }
         }
         public StrVariables Yb
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankYb"], (long)this.Params["ValueYb"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankYb"], this.Params["ValueYb"]); }
             set
             {
-                this.Params["BankYb"] = (long)(int)value.Bank;
+                this.Params["BankYb"] = (int)value.Bank;
                 this.Params["ValueYb"] = value.Address;
             }
         }
         public StrVariables Zb
         {
-            get { return new StrVariables((eventBanks)(int)this.Params["BankZb"], (long)this.Params["ValueZb"]); }
+            get { return new StrVariables((eventBanks)this.Params["BankZb"], this.Params["ValueZb"]); }
             set
             {
-                this.Params["BankZb"] = (long)(int)value.Bank;
+                this.Params["BankZb"] = (int)value.Bank;
                 this.Params["ValueZb"] = value.Address;
             }
         }
@@ -103,12 +103,12 @@ namespace soldier.Events
             donnees.Add((byte)(((uint)Yb.Bank << 4) + (uint)Zb.Bank));
             // The signed flag must match DecodeData, or negative coordinates do not survive a
             // round-trip.
-            donnees.AddRange(EncodeOper((long)Xa.Address, zlen.Z_WORD, true));
-            donnees.AddRange(EncodeOper((long)Ya.Address, zlen.Z_WORD, true));
-            donnees.AddRange(EncodeOper((long)Za.Address, zlen.Z_WORD, true));
-            donnees.AddRange(EncodeOper((long)Xb.Address, zlen.Z_WORD, true));
-            donnees.AddRange(EncodeOper((long)Yb.Address, zlen.Z_WORD, true));
-            donnees.AddRange(EncodeOper((long)Zb.Address, zlen.Z_WORD, true));
+            donnees.AddRange(EncodeOper(Xa.Address, zlen.Z_WORD, true));
+            donnees.AddRange(EncodeOper(Ya.Address, zlen.Z_WORD, true));
+            donnees.AddRange(EncodeOper(Za.Address, zlen.Z_WORD, true));
+            donnees.AddRange(EncodeOper(Xb.Address, zlen.Z_WORD, true));
+            donnees.AddRange(EncodeOper(Yb.Address, zlen.Z_WORD, true));
+            donnees.AddRange(EncodeOper(Zb.Address, zlen.Z_WORD, true));
 
             this.Data = donnees.ToArray();
         }

@@ -42,8 +42,7 @@ namespace soldier.Events
             // an amount bank above 15 would carry into the item nibble.
             data.Add((byte)(((byte)ItemType.Bank << 4) + (byte)Amount.Bank));
             data.AddRange(EncodeOper(ItemType.Address, zlen.Z_WORD));
-            long tmp = Amount.Address;
-            data.AddRange(EncodeOper(tmp, zlen.Z_BYTE));
+            data.AddRange(EncodeOper(Amount.Address, zlen.Z_BYTE));
 
             Data = data.ToArray();
         }

@@ -12,7 +12,7 @@ namespace soldier.Events
         public bool Movability
         {
             // A stored 0 means movable, any other value means not movable.
-            get { return (long)this.Params["Switch"] == 0; }
+            get { return this.Params["Switch"] == 0; }
             set { this.Params["Switch"] = (value ? 0L : 1L); }
         }
         internal override void DecodeData()// Permet la génération du Script à partir du Data
