@@ -49,7 +49,7 @@ namespace soldier
                 throw new FF7Exception("msg too long!");
             for (int i = 0; i < p_lenMax; i++)
             {
-                p_data[p_adr + i] = (byte)0x0;
+                p_data[p_adr + i] = 0;
                 if (i < msgEnc.Length)
                     p_data[p_adr + i] = (byte)msgEnc[i];
             }

@@ -33,7 +33,7 @@ namespace soldier
         /// <summary>
         /// Kept from the last GetMessages so that SaveData writes the same header bytes again.
         /// </summary>
-        private byte[] m_pheader = new byte[8];                // Stockage du header MSGI
+        private byte[] m_header = new byte[8];                // Stockage du header MSGI
 
         /// <summary>
         /// Constructor
@@ -62,10 +62,10 @@ namespace soldier
             MemoryStream msgiData = new MemoryStream();
             msgiData.Write(m_data, 0, m_data.Length);
             msgiData.Seek(0, SeekOrigin.Begin);
-            msgiData.Read(m_pheader, 0, 8);                         // Stockage du header MSGI (Taille décompressée + taille compressée
+            msgiData.Read(m_header, 0, 8);                         // Stockage du header MSGI (Taille décompressée + taille compressée
             // The first four header bytes hold the uncompressed size, which sets the buffer for
             // the inflated data.
-            long sizeExt = BitConverter.ToInt32(m_pheader, 0);      // Stockage de la taille décompressée de la zone de texte
+            long sizeExt = BitConverter.ToInt32(m_header, 0);      // Stockage de la taille décompressée de la zone de texte
 
             // The 8 header bytes are dropped so that only the compressed stream is left.
             m_data = new byte[m_data.Length - 8];
@@ -76,7 +76,7 @@ namespace soldier
             msgiData.Close();
 
             MemoryStream unzipData = new MemoryStream();           // MemoryStream pour stocker les données texte
-            GZipInputStream unziper = new GZipInputStream(zipData);         // Extraction compression de texte avec SharpLib
+            GZipInputStream unziper = new GZipInputStream(zipData);         // Extraction compression de texte avec SharpZipLib
             // The stream has to be rewound before the GZip reader pulls from it, or it reads from
             // the end and gets nothing.
             zipData.Seek(0, SeekOrigin.Begin);
@@ -176,7 +176,7 @@ namespace soldier
             for (int i = 0; i < p_msg.Count; i++)
             {
                 // ISO-8859-1 writes each char 0-255 as the same byte, so the byte count is the length.
-                outputData.Write(System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(p_msg[i]), 0, p_msg[i].Length);
+                outputData.Write(Encoding.GetEncoding("ISO-8859-1").GetBytes(p_msg[i]), 0, p_msg[i].Length);
                 pointer += (ushort)p_msg[i].Length;
             }
 
@@ -190,7 +190,7 @@ namespace soldier
             MemoryStream zipData = new MemoryStream();
             GZipOutputStream zipper = new GZipOutputStream(zipData);
             zipper.SetLevel(9);
-            zipper.Write(outputData.ToArray(), 0, (int)outputData.ToArray().Length);
+            zipper.Write(outputData.ToArray(), 0, outputData.ToArray().Length);
             // Finish flushes the GZip trailer before the size of the compressed data is taken.
             zipper.Finish();
             zipData.Capacity = (int)zipData.Length;
@@ -200,8 +200,8 @@ namespace soldier
             uint tailleCompressee = (uint)zipData.ToArray().Length;
 
             // The header keeps the uncompressed size and takes the new compressed size.
-            BitConverter.GetBytes(tailleCompressee).CopyTo(m_pheader, 4);
-            fileToUpdate.Write(m_pheader, 0, 8);                // écriture de l'entête	
+            BitConverter.GetBytes(tailleCompressee).CopyTo(m_header, 4);
+            fileToUpdate.Write(m_header, 0, 8);                // écriture de l'entête	
             fileToUpdate.Write(zipData.ToArray(), 0, (int)tailleCompressee);            // écriture des données compressées
             fileToUpdate.Close();
             #endregion

@@ -20,8 +20,8 @@ namespace soldier
             {
                 // The low byte of the current CRC, XORed with the next input byte, picks the table
                 // entry.
-                byte index = (byte)(((crc) & 0xff) ^ bytes[i]);
-                crc = (uint)((crc >> 8) ^ table[index]);
+                byte index = (byte)((crc & 0xff) ^ bytes[i]);
+                crc = (crc >> 8) ^ table[index];
             }
             return ~crc;
         }
@@ -49,7 +49,7 @@ namespace soldier
                 {
                     if ((temp & 1) == 1)
                     {
-                        temp = (uint)((temp >> 1) ^ poly);
+                        temp = (temp >> 1) ^ poly;
                     }
                     else
                     {

@@ -37,11 +37,8 @@ namespace soldier
         {
             get
             {
-                // Only the second pattern is used; it matches French stack traces and takes the
-                // line number after "ligne".
-                Regex reg;
-                reg = new Regex("([0-9A-F]+)=(.*)");
-                reg = new Regex(".* dans .*.cs:ligne ([0-9]+)\\r\\n");
+                // The pattern matches French stack traces and takes the line number after "ligne".
+                Regex reg = new Regex(".* dans .*.cs:ligne ([0-9]+)\\r\\n");
                 Match match = reg.Match(this.StackTrace);
                 // If no line matches, for example without debug info or under another UI language,
                 // the group is empty and the result ends with ":".
