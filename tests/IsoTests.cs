@@ -8,7 +8,7 @@ using Xunit;
 namespace soldier.Tests
 {
     /// <summary>
-    /// Jobs 3 and 6: menu and world texts written into a file inside a disc image made here.
+    /// Menu and world texts written into a file inside a disc image made here.
     /// </summary>
     public class IsoTests : IDisposable
     {
